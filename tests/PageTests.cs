@@ -1,0 +1,73 @@
+using System;
+using Host;
+using Xunit;
+
+namespace Tests
+{
+    public class PageTests
+    {
+        [Fact]
+        public void StartShowsTheThreeCategoriesAtLevelZero()
+        {
+            Assert.Equal(Page("Level:0", "+ Bevareges", "+ Condiments", "+ Confections"), new PluginHost().Show());
+        }
+
+        [Fact]
+        public void ExpandingACategoryLoadsItsProductsAndSelectsProductFive()
+        {
+            PluginHost host = new PluginHost();
+
+            Assert.True(host.Expand("Condiments"));
+            Assert.Equal(
+                Page("Level:1", "+ Bevareges", "- Condiments", "  + Aniseed Syrup", "  + Chef Anton's Cajun Seasoning", "  + Chef Anton's Gumbo Mix [selected] [checked]", "+ Confections"),
+                host.Show());
+        }
+
+        [Fact]
+        public void ExpandingAProductLoadsItsOrderLinesAsLeaves()
+        {
+            PluginHost host = new PluginHost();
+            host.Expand("Condiments");
+
+            Assert.True(host.Expand("Chef Anton's Gumbo Mix"));
+            Assert.Equal(
+                Page("Level:2", "+ Bevareges", "- Condiments", "  + Aniseed Syrup", "  + Chef Anton's Cajun Seasoning", "  - Chef Anton's Gumbo Mix [selected] [checked]", "      10262", "      10273", "+ Confections"),
+                host.Show());
+        }
+
+        [Fact]
+        public void TheLevelLineFollowsTheItemPreparedLast()
+        {
+            PluginHost host = new PluginHost();
+            host.Expand("Condiments");
+            host.Expand("Chef Anton's Gumbo Mix");
+
+            host.Expand("Bevareges");
+            Assert.StartsWith(Page("Level:1"), host.Show());
+        }
+
+        [Fact]
+        public void ACategoryWithoutProductFiveSelectsNothing()
+        {
+            PluginHost host = new PluginHost();
+
+            host.Expand("Bevareges");
+            Assert.Equal(Page("Level:1", "- Bevareges", "  + Chai", "  + Chang", "+ Condiments", "+ Confections"), host.Show());
+        }
+
+        [Fact]
+        public void AProductWithoutOrderLinesEndsWithNoChildrenAndNoExpander()
+        {
+            PluginHost host = new PluginHost();
+            host.Expand("Condiments");
+
+            host.Expand("Aniseed Syrup");
+            Assert.Contains(Page("    Aniseed Syrup", "  + Chef Anton's Cajun Seasoning"), host.Show());
+        }
+
+        private static string Page(params string[] lines)
+        {
+            return string.Join(Environment.NewLine, lines) + Environment.NewLine;
+        }
+    }
+}
