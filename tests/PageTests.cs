@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Windows;
 using Host;
 using Xunit;
 
@@ -63,6 +65,30 @@ namespace Tests
 
             host.Expand("Aniseed Syrup");
             Assert.Contains(Page("    Aniseed Syrup", "  + Chef Anton's Cajun Seasoning"), host.Show());
+        }
+
+        [Fact]
+        public void AnUnhandledErrorIsReportedToThePageAndTheAppGoesOn()
+        {
+            PluginHost host = new PluginHost();
+            TextWriter console = Console.Error;
+            StringWriter page = new StringWriter();
+            Console.SetError(page);
+            try
+            {
+                Deployment.Current.Dispatcher.BeginInvoke(delegate { throw new InvalidOperationException("No \"Products\"\r\nfound"); });
+                Deployment.Current.Dispatcher.RunUntilIdle();
+            }
+            finally
+            {
+                Console.SetError(console);
+            }
+
+            string script = page.ToString().TrimEnd();
+            Assert.StartsWith("throw new Error(\"Unhandled Error in Silverlight 2 Application No 'Products'\\nfound   at ", script);
+            Assert.EndsWith("\");", script);
+            Assert.DoesNotContain("\n", script);
+            Assert.True(host.Expand("Condiments"));
         }
 
         private static string Page(params string[] lines)

@@ -60,7 +60,7 @@ namespace treeView_LoadOnDemand_Example
                 string errorMsg = e.ExceptionObject.Message + e.ExceptionObject.StackTrace;
                 // Double quotes become single quotes and line breaks become a literal \n so the
                 // text fits inside the double-quoted script string built below.
-                errorMsg = errorMsg.Replace('"', '\'').Replace("\r\n", "\\n");
+                errorMsg = errorMsg.Replace('"', '\'').Replace("\r\n", "\\n").Replace("\n", "\\n");
 
                 // A failure to reach the browser is swallowed on purpose, so reporting an error
                 // can never raise a second one.
