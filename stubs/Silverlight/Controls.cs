@@ -2,8 +2,6 @@
 // the members that the app, the tree-view replacement and the host use. Nothing is drawn.
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
-using System.Windows.Data;
 using System.Xml.Linq;
 
 namespace System.Windows
@@ -15,8 +13,6 @@ namespace System.Windows
     public class FrameworkElement : UIElement
     {
         internal readonly Dictionary<string, object> names = new Dictionary<string, object>();
-
-        public object DataContext { get; set; }
 
         public object FindName(string name)
         {
@@ -88,7 +84,6 @@ namespace System.Windows.Controls
 
     public class Grid : FrameworkElement
     {
-        private static readonly ConditionalWeakTable<UIElement, object> rows = new ConditionalWeakTable<UIElement, object>();
         private readonly List<RowDefinition> rowDefinitions = new List<RowDefinition>();
         private readonly List<UIElement> children = new List<UIElement>();
 
@@ -102,9 +97,11 @@ namespace System.Windows.Controls
             get { return this.children; }
         }
 
+        /// <summary>
+        /// Nothing is laid out: the host shows a grid's children in their order.
+        /// </summary>
         public static void SetRow(UIElement element, int value)
         {
-            rows.AddOrUpdate(element, value);
         }
     }
 

@@ -24,12 +24,6 @@ namespace System.Windows
 
         public static void Apply(object target, XElement element, object dataContext, FrameworkElement scope)
         {
-            FrameworkElement frameworkElement = target as FrameworkElement;
-            if (frameworkElement != null)
-            {
-                frameworkElement.DataContext = dataContext;
-            }
-
             foreach (XAttribute attribute in element.Attributes())
             {
                 string name = attribute.Name.LocalName;
