@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Windows;
 using Host;
+using Telerik.Windows.Controls;
 using Xunit;
 
 namespace Tests
@@ -22,6 +23,20 @@ namespace Tests
             Assert.True(host.Expand("Condiments"));
             Assert.Equal(
                 Page("Level:1", "+ Bevareges", "- Condiments", "  + Aniseed Syrup", "  + Chef Anton's Cajun Seasoning", "  + Chef Anton's Gumbo Mix [selected] [checked]", "+ Confections"),
+                host.Show());
+        }
+
+        [Fact]
+        public void TwoCategoriesExpandedWithinTheLoadDelayEachLoadTheirOwnProducts()
+        {
+            PluginHost host = new PluginHost();
+            RadTreeView treeView = (RadTreeView)((FrameworkElement)Application.Current.RootVisual).FindName("treeView");
+
+            treeView.ItemContainerGenerator.Containers[1].IsExpanded = true;
+            treeView.ItemContainerGenerator.Containers[2].IsExpanded = true;
+            Deployment.Current.Dispatcher.RunUntilIdle();
+            Assert.Equal(
+                Page("Level:1", "+ Bevareges", "- Condiments", "  + Aniseed Syrup", "  + Chef Anton's Cajun Seasoning", "  + Chef Anton's Gumbo Mix [selected] [checked]", "- Confections", "  + Pavlova", "  + Teatime Chocolate Biscuits"),
                 host.Show());
         }
 

@@ -29,7 +29,11 @@ namespace TestColorPicker
             if (info == null)
                 return null;
 
-            XDocument document = XDocument.Load(XmlReader.Create(info.Stream));
+            XDocument document;
+            using (XmlReader reader = XmlReader.Create(info.Stream, new XmlReaderSettings() { CloseInput = true }))
+            {
+                document = XDocument.Load(reader);
+            }
 
             if (orders == null)
             {

@@ -17,8 +17,7 @@ namespace TestColorPicker.Tests
     public partial class TreeviewBinding : UserControl
     {
         /// <summary>
-        /// Only the most recently opened node is remembered; a second expand before the timer fires
-        /// overwrites it.
+        /// The node being loaded; each load timer sets it back to the node that started it.
         /// </summary>
         private RadTreeViewItem currentItem;
         private Products currentProduct;
@@ -45,11 +44,13 @@ namespace TestColorPicker.Tests
             // waits for this status.
             if ((sender as Telerik.Windows.Controls.ItemContainerGenerator).Status == Telerik.Windows.Controls.Primitives.GeneratorStatus.ContainersGenerated)
             {
-                // Returns null if the product is not a child of the current node.
-                RadTreeViewItem item = this.currentItem.ItemContainerGenerator.ContainerFromItem(this.currentProduct) as RadTreeViewItem;
+                // The sender is the generator of the node that was loaded with the product, which
+                // need not be the current node.
+                RadTreeViewItem item = (sender as Telerik.Windows.Controls.ItemContainerGenerator).ContainerFromItem(this.currentProduct) as RadTreeViewItem;
 
                     item.IsSelected = true;
                     item.CheckState = System.Windows.Automation.ToggleState.On;
+                    (sender as Telerik.Windows.Controls.ItemContainerGenerator).StatusChanged -= new EventHandler(ItemContainerGenerator_StatusChanged);
 
             }
         }
@@ -78,7 +79,11 @@ namespace TestColorPicker.Tests
             // A 100 ms delay lets the expander's loading state appear before data is added.
             DispatcherTimer loadOnDemandTimer = new DispatcherTimer();
             loadOnDemandTimer.Interval = new TimeSpan(0, 0, 0, 0, 100);
-            loadOnDemandTimer.Tick += new EventHandler(loadOnDemandTimer_Tick);
+            loadOnDemandTimer.Tick += delegate(object timer, EventArgs args)
+            {
+                this.currentItem = item;
+                this.loadOnDemandTimer_Tick(timer, args);
+            };
             loadOnDemandTimer.Start();
         }
 
@@ -99,8 +104,8 @@ namespace TestColorPicker.Tests
                     if (foundProduct.ProductID == "5")
                     {
                         this.currentProduct = foundProduct;
-                        // Subscribed on each load that finds it, so repeated loads add repeated
-                        // handlers.
+                        // Subscribed on each load that finds it; the handler unsubscribes once
+                        // the containers are generated.
                         this.currentItem.ItemContainerGenerator.StatusChanged += new EventHandler(ItemContainerGenerator_StatusChanged);
                     }
                 }

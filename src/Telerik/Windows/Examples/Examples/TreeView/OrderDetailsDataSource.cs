@@ -26,7 +26,11 @@ namespace Telerik.Windows.Examples.Examples.TreeView
             if (info == null)
                 return null;
 
-            XDocument document = XDocument.Load(XmlReader.Create(info.Stream));
+            XDocument document;
+            using (XmlReader reader = XmlReader.Create(info.Stream, new XmlReaderSettings() { CloseInput = true }))
+            {
+                document = XDocument.Load(reader);
+            }
 
             if (orders == null)
             {
@@ -49,7 +53,11 @@ namespace Telerik.Windows.Examples.Examples.TreeView
             if (info == null)
                 return null;
 
-            XDocument document = XDocument.Load(XmlReader.Create(info.Stream));
+            XDocument document;
+            using (XmlReader reader = XmlReader.Create(info.Stream, new XmlReaderSettings() { CloseInput = true }))
+            {
+                document = XDocument.Load(reader);
+            }
 
             ObservableCollection<OrderDetails> filteredOrders = new ObservableCollection<OrderDetails>();
             orders = GetOrderDetailsFromDocument(document);

@@ -32,7 +32,11 @@ namespace Telerik.Windows.Examples.Examples.TreeView
             if (info == null)
                 return null;
 
-            XDocument document = XDocument.Load(XmlReader.Create(info.Stream));
+            XDocument document;
+            using (XmlReader reader = XmlReader.Create(info.Stream, new XmlReaderSettings() { CloseInput = true }))
+            {
+                document = XDocument.Load(reader);
+            }
 
             if (products == null)
             {
@@ -83,7 +87,11 @@ namespace Telerik.Windows.Examples.Examples.TreeView
             if (info == null)
                 return null;
 
-            XDocument document = XDocument.Load(XmlReader.Create(info.Stream));
+            XDocument document;
+            using (XmlReader reader = XmlReader.Create(info.Stream, new XmlReaderSettings() { CloseInput = true }))
+            {
+                document = XDocument.Load(reader);
+            }
 
             ObservableCollection<Products> filteredOrders = new ObservableCollection<Products>();
             products = GetProductsFromDocument(document);
