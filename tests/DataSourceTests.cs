@@ -25,21 +25,21 @@ namespace Tests
         }
 
         [Fact]
-        public void AddNewOrderAndDeleteOrderChangeTheProductsCache()
+        public void AddNewProductAndDeleteProductChangeTheProductsCache()
         {
             IEnumerable<Products> cache = ProductsDataSource.GetProducts();
             Products added = new Products() { ProductID = "99", CategoryID = "2" };
 
-            ProductsDataSource.AddNewOrder(added);
+            ProductsDataSource.AddNewProduct(added);
             Assert.Contains(added, ProductsDataSource.GetProducts());
-            ProductsDataSource.DeleteOrder(added);
+            ProductsDataSource.DeleteProduct(added);
             Assert.DoesNotContain(added, ProductsDataSource.GetProducts());
 
             // Loading by category parses the file into a new cache; removal is by reference, so
             // a row of the old cache is not found there.
             Products old = cache.First();
             ProductsDataSource.GetProductsByCategory("1");
-            ProductsDataSource.DeleteOrder(old);
+            ProductsDataSource.DeleteProduct(old);
             Assert.NotSame(cache, ProductsDataSource.GetProducts());
             Assert.Equal(7, ProductsDataSource.GetProducts().Count());
         }

@@ -57,23 +57,23 @@ namespace Telerik.Windows.Examples.Examples.TreeView
         
         protected static ObservableCollection<Products> GetProductsFromDocument(XDocument document)
         {
-            ObservableCollection<Products> newOrders = new ObservableCollection<Products>();
+            ObservableCollection<Products> newProducts = new ObservableCollection<Products>();
 
             // Each Products element needs ProductID, CategoryID, UnitPrice, UnitsInStock and
             // ProductName children.
             foreach (var element in document.Descendants("Products"))
             {
-                Products order = new Products();
-                order.ProductID = element.Element("ProductID").Value;
-                order.CategoryID = element.Element("CategoryID").Value;
-                order.UnitPrice = element.Element("UnitPrice").Value;
-                order.UnitsInStack = element.Element("UnitsInStock").Value;
-                order.ProductName = element.Element("ProductName").Value;
+                Products product = new Products();
+                product.ProductID = element.Element("ProductID").Value;
+                product.CategoryID = element.Element("CategoryID").Value;
+                product.UnitPrice = element.Element("UnitPrice").Value;
+                product.UnitsInStack = element.Element("UnitsInStock").Value;
+                product.ProductName = element.Element("ProductName").Value;
 
-                newOrders.Add(order);
+                newProducts.Add(product);
             }
 
-            return newOrders;
+            return newProducts;
         }
 
         /// <summary>
@@ -93,24 +93,24 @@ namespace Telerik.Windows.Examples.Examples.TreeView
                 document = XDocument.Load(reader);
             }
 
-            ObservableCollection<Products> filteredOrders = new ObservableCollection<Products>();
+            ObservableCollection<Products> filteredProducts = new ObservableCollection<Products>();
             products = GetProductsFromDocument(document);
 
             foreach (Products product in products)
             {
                 if (product.CategoryID == categoryID)
                 {
-                    filteredOrders.Add(product);
+                    filteredProducts.Add(product);
                 }
             }
 
-            return filteredOrders;
+            return filteredProducts;
         }
 
         /// <summary>
         /// Adds to the cache, which is null until one of the loaders has run.
         /// </summary>
-        public static void AddNewOrder(Products product)
+        public static void AddNewProduct(Products product)
         {
             if (product != null)
             {
@@ -121,7 +121,7 @@ namespace Telerik.Windows.Examples.Examples.TreeView
         /// <summary>
         /// Removes by reference; a product copied from another parse is not found.
         /// </summary>
-        public static void DeleteOrder(Products product)
+        public static void DeleteProduct(Products product)
         {
             if (product != null)
             {
