@@ -21,7 +21,7 @@ namespace Tests
             Assert.Equal(new[] { "3", "4", "5" }, ProductsDataSource.GetProductsByCategory("2").Select(p => p.ProductID));
             Products gumbo = ProductsDataSource.GetProducts().Single(p => p.ProductID == "5");
             Assert.Equal("Chef Anton's Gumbo Mix", gumbo.ProductName);
-            Assert.Equal("0", gumbo.UnitsInStack);
+            Assert.Equal("0", gumbo.UnitsInStock);
         }
 
         [Fact]

@@ -32,7 +32,7 @@ namespace Telerik.Windows.Examples.Examples.TreeView
         private string productID;
         private string categoryID;
         private string productName;
-        private string unitsInStack;
+        private string unitsInStock;
         private string unitPrice;
 
         public string ProductID
@@ -47,11 +47,10 @@ namespace Telerik.Windows.Examples.Examples.TreeView
             set { this.categoryID = value; }
         }
 
-        public string UnitsInStack
+        public string UnitsInStock
         {
-            // Filled from the UnitsInStock XML element despite the property spelling.
-            get { return this.unitsInStack; }
-            set { this.unitsInStack = value; }
+            get { return this.unitsInStock; }
+            set { this.unitsInStock = value; }
         }
 
         public string UnitPrice

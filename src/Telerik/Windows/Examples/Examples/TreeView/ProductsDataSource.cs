@@ -67,7 +67,7 @@ namespace Telerik.Windows.Examples.Examples.TreeView
                 product.ProductID = element.Element("ProductID").Value;
                 product.CategoryID = element.Element("CategoryID").Value;
                 product.UnitPrice = element.Element("UnitPrice").Value;
-                product.UnitsInStack = element.Element("UnitsInStock").Value;
+                product.UnitsInStock = element.Element("UnitsInStock").Value;
                 product.ProductName = element.Element("ProductName").Value;
 
                 newProducts.Add(product);
