@@ -49,9 +49,7 @@ namespace TestColorPicker
             // Builds a pack-style relative URI into this assembly, e.g.
             // "/MyApp;component/Orders/Orders.xml".
             string uri = "/" + asn.Name + ";component/" + resource;
-            Uri item = new Uri(uri, UriKind.Relative);
-
-            return item;
+            return new Uri(uri, UriKind.Relative);
         }
 
         protected static ObservableCollection<Orders> GetOrdersFromDocument(XDocument document)

@@ -42,15 +42,16 @@ namespace TestColorPicker.Tests
         {
             // The container for the product exists only once generation has finished, so selection
             // waits for this status.
-            if ((sender as Telerik.Windows.Controls.ItemContainerGenerator).Status == Telerik.Windows.Controls.Primitives.GeneratorStatus.ContainersGenerated)
+            Telerik.Windows.Controls.ItemContainerGenerator generator = sender as Telerik.Windows.Controls.ItemContainerGenerator;
+            if (generator.Status == Telerik.Windows.Controls.Primitives.GeneratorStatus.ContainersGenerated)
             {
                 // The sender is the generator of the node that was loaded with the product, which
                 // need not be the current node.
-                RadTreeViewItem item = (sender as Telerik.Windows.Controls.ItemContainerGenerator).ContainerFromItem(this.currentProduct) as RadTreeViewItem;
+                RadTreeViewItem item = generator.ContainerFromItem(this.currentProduct) as RadTreeViewItem;
 
                     item.IsSelected = true;
                     item.CheckState = System.Windows.Automation.ToggleState.On;
-                    (sender as Telerik.Windows.Controls.ItemContainerGenerator).StatusChanged -= new EventHandler(ItemContainerGenerator_StatusChanged);
+                    generator.StatusChanged -= new EventHandler(ItemContainerGenerator_StatusChanged);
 
             }
         }
@@ -117,8 +118,8 @@ namespace TestColorPicker.Tests
 
                 if (product != null)
                 {
-                    IEnumerable<OrderDetails> products = OrderDetailsDataSource.GetOrderDetailsByProduct(product.ProductID);
-                    AddRange(product.OrderDetails, products);
+                    IEnumerable<OrderDetails> orderDetails = OrderDetailsDataSource.GetOrderDetailsByProduct(product.ProductID);
+                    AddRange(product.OrderDetails, orderDetails);
                 }
             }
 

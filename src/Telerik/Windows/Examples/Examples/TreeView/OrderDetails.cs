@@ -52,7 +52,7 @@ namespace Telerik.Windows.Examples.Examples.TreeView
             {
                 if (this.unitPrice != value)
                 {
-                    this.unitPrice = value; ;
+                    this.unitPrice = value;
                 }
             }
         }

@@ -79,9 +79,7 @@ namespace Telerik.Windows.Examples.Examples.TreeView
             // Resolves to "/AssemblyName;component/OrderDetails/OrderDetails.xml" inside this
             // assembly.
             string uri = "/" + asn.Name + ";component/" + resource;
-            Uri item = new Uri(uri, UriKind.Relative);
-
-            return item;
+            return new Uri(uri, UriKind.Relative);
         }
 
         protected static ObservableCollection<OrderDetails> GetOrderDetailsFromDocument(XDocument document)

@@ -50,9 +50,7 @@ namespace Telerik.Windows.Examples.Examples.TreeView
         {
             AssemblyName asn = new AssemblyName(typeof(ProductsDataSource).Assembly.FullName);
             string uri = "/" + asn.Name + ";component/" + resource;
-            Uri item = new Uri(uri, UriKind.Relative);
-
-            return item;
+            return new Uri(uri, UriKind.Relative);
         }
         
         protected static ObservableCollection<Products> GetProductsFromDocument(XDocument document)
